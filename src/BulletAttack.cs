@@ -1,0 +1,31 @@
+public class BulletAttack : UnityEngine.MonoBehaviour {
+    public bool boomBullet;
+
+    public bool isLine;
+
+    public string bulletName;
+
+    private UnitBase _myUnitBase;
+
+    private UnityEngine.Transform _myTransf;
+
+    private void Awake() {
+        _myTransf = base.transform;
+        _myUnitBase = base.GetComponent<UnitBase>();
+    }
+
+    public void AttackEvent(UnityEngine.GameObject target) {
+        float num = 0f;
+        if (target.tag == "Building") {
+            num = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
+            num = num - target.GetComponent<UnityEngine.BoxCollider>().size.x / 2f;
+        } else {
+            num = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
+        }
+        if (num >= _myUnitBase.attackRange + 1f) {
+            return;
+        }
+        UnityEngine.Transform transform = PathologicalGames.PoolManager.Pools["Bullet"].Spawn(bulletName, _myUnitBase.bulletBornPos.position, UnityEngine.Quaternion.identity);
+        transform.GetComponent<VBullet>().setTarget(target, _myUnitBase.damage, !boomBullet, _myUnitBase.attackLayer, isLine);
+    }
+}

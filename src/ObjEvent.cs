@@ -1,0 +1,2 @@
+[System.Serializable]
+public class ObjEvent : UnityEngine.Events.UnityEvent<UnityEngine.GameObject> {}

@@ -1,0 +1,38 @@
+public class ParalysisDirectAttack : UnityEngine.MonoBehaviour {
+    private UnitBase _myUnitBase;
+
+    private UnityEngine.Transform _myTransf;
+
+    public string effectName = string.Empty;
+
+    public float paralysisTime = 0.5f;
+
+    private void Awake() {
+        _myTransf = base.transform;
+        _myUnitBase = base.GetComponent<UnitBase>();
+    }
+
+    public void AttackEvent(UnityEngine.GameObject target) {
+        float num = 0f;
+        if (target.tag == "Building") {
+            num = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
+            num = num - target.GetComponent<UnityEngine.BoxCollider>().size.x / 2f;
+        } else {
+            num = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
+        }
+        if (num >= _myUnitBase.attackRange + 1f) {
+            return;
+        }
+        Heath heath = target.GetComponent<Heath>();
+        if (heath != null) {
+            heath.HitAmour(_myUnitBase.damage);
+        }
+        UnitBase unitBase = target.GetComponent<UnitBase>();
+        if (unitBase != null) {
+            unitBase.Paralysis(paralysisTime);
+        }
+        if (effectName != string.Empty) {
+            PathologicalGames.PoolManager.Pools["Effect"].Spawn(effectName, target.transform.position, UnityEngine.Quaternion.identity);
+        }
+    }
+}
