@@ -128,6 +128,7 @@ public class ADManagerTool : MonoBehaviour
 		
 		_googleInterstitial.LoadAd (_googleRequest);
 		_googleInterstitial.OnAdClosed += OnInterstitialClosed;
+		_googleInterstitial.OnAdFailedToLoad += OnInterstitialLoadFailed;
 	}
 
 	/// <summary>

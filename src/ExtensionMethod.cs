@@ -28,7 +28,7 @@ public static class ExtensionMethod
 	/// </summary>
 	/// <returns>The local time span from date time.</returns>
 	/// <param name="dateTime">Date time.</param>
-	public static Int64 ToLocalTimeSpanFromDateTime (DateTime dateTime)
+	public static Int64 ToLocalTimeSpanFromDateTime (this DateTime dateTime)
 	{  
 		DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime (new DateTime (1970, 1, 1, 0, 0, 0));
 		TimeSpan timeSpan = dateTime - epoch;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using LitJson;
-using NL.PocoFile;
+using SELSATIX.PocoFile;
 /// <summary>
 /// Load config tool.
 /// </summary>

@@ -39,7 +39,7 @@ public class MainMenuUI : MonoBehaviour
     public Transform fightObj;          //切换战斗的  军队宠物UI图片
     public GameObject networkNotAvailableObj;
 
-    private const string pingAddress = "8.8.8.8";
+    public string pingAddress = "8.8.8.8";
     private const float waitingTime = 2.0f;
 
     private Ping ping;
@@ -162,7 +162,7 @@ public class MainMenuUI : MonoBehaviour
     public void StartLevel(string levelId)
     {
         _selectLevelId = levelId;
-        LevelUnlockData nowLeveldata = LoadConfigTool.instance.dataHolder.levelUnlockData.allLevelData[_selectLevelId];
+        LevelUnlockConfigDataHolder.LevelData nowLeveldata = LoadConfigTool.instance.dataHolder.levelUnlockData.allLevelData[_selectLevelId];
         levelNameText.text = nowLeveldata.name;
         levelCostText.text = "x " + nowLeveldata.cost;
         startPanel.SetActive(true);

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using NL.PocoFile;
+using SELSATIX.PocoFile;
 using System.Collections.Generic;
 
 public class PlayerSaveManager

@@ -1,0 +1,232 @@
+// Stand-in for Unity's player services: Application, Input, Debug, PlayerPrefs, Ping, Resources and the inspector attributes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.NetworkInformation;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public abstract class PropertyAttribute : Attribute
+    {
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
+    public static class Application
+    {
+        private static string _persistentDataPath = Path.Combine(AppContext.BaseDirectory, "Save");
+
+        /// <summary>The save folder; the host may set it. Made when asked for.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                Directory.CreateDirectory(_persistentDataPath);
+                return _persistentDataPath;
+            }
+            set { _persistentDataPath = value; }
+        }
+
+        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+
+        /// <summary>Host API: set by Quit.</summary>
+        public static bool isQuitRequested { get; internal set; }
+
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static bool runInBackground { get; set; }
+        public static string bundleIdentifier { get; set; } = "com.Company.ProductName";
+
+        public static void Quit()
+        {
+            isQuitRequested = true;
+        }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Tab = 9,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> _keysDown = new HashSet<KeyCode>();
+        private static Touch[] _touches = new Touch[0];
+
+        public static int touchCount => _touches.Length;
+        public static Vector3 mousePosition { get; private set; }
+
+        public static Touch GetTouch(int index)
+        {
+            return _touches[index];
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return _keysDown.Contains(key);
+        }
+
+        /// <summary>Host API: the key is down during the next frame only.</summary>
+        public static void SetKeyDown(KeyCode key)
+        {
+            _keysDown.Add(key);
+        }
+
+        /// <summary>Host API: one finger (id 0) in that phase at that position until changed; the mouse follows it.</summary>
+        public static void SetTouch(TouchPhase phase, Vector2 position)
+        {
+            _touches = new[] { new Touch { fingerId = 0, position = position, phase = phase } };
+            mousePosition = position;
+        }
+
+        /// <summary>Host API: no finger touches.</summary>
+        public static void ClearTouches()
+        {
+            _touches = new Touch[0];
+        }
+
+        internal static void EndFrame()
+        {
+            _keysDown.Clear();
+        }
+
+        internal static void Reset()
+        {
+            _keysDown.Clear();
+            ClearTouches();
+            mousePosition = Vector3.zero;
+        }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            Console.WriteLine(message);
+        }
+
+        public static void LogWarning(object message)
+        {
+            Console.WriteLine("Warning: " + message);
+        }
+
+        public static void LogError(object message)
+        {
+            Console.WriteLine("Error: " + message);
+        }
+    }
+
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+
+        public static int GetInt(string key, int defaultValue = 0) => _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) => _values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        public static void SetInt(string key, int value) => _values[key] = value;
+        public static void SetFloat(string key, float value) => _values[key] = value;
+        public static void SetString(string key, string value) => _values[key] = value;
+        public static bool HasKey(string key) => _values.ContainsKey(key);
+        public static void DeleteAll() => _values.Clear();
+
+        public static void Save()
+        {
+        }
+    }
+
+    /// <summary>A real ping in the background, one second at most.</summary>
+    public sealed class Ping
+    {
+        private volatile bool _isDone;
+        private volatile int _time = -1;
+
+        public Ping(string address)
+        {
+            ip = address;
+            Task.Run(() =>
+            {
+                try
+                {
+                    using (var ping = new System.Net.NetworkInformation.Ping())
+                    {
+                        PingReply reply = ping.Send(address, 1000);
+                        _time = reply.Status == IPStatus.Success ? (int)reply.RoundtripTime : -1;
+                    }
+                }
+                catch (Exception)
+                {
+                    _time = -1;
+                }
+                _isDone = true;
+            });
+        }
+
+        public string ip { get; }
+        public bool isDone => _isDone;
+        public int time => _time;
+    }
+
+    /// <summary>No art ships: every path gives a blank placeholder named by its last part.</summary>
+    public static class Resources
+    {
+        internal static readonly Dictionary<(Type, string), Object> _cache = new Dictionary<(Type, string), Object>();
+
+        public static Object Load(string path)
+        {
+            return Load<GameObject>(path);
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            Type type = typeof(T) == typeof(Sprite) || typeof(T) == typeof(AudioClip) ? typeof(T) : typeof(GameObject);
+            if (!_cache.TryGetValue((type, path), out Object found))
+            {
+                string name = path.Substring(path.LastIndexOf('/') + 1);
+                found = type == typeof(Sprite) ? new Sprite(name) : type == typeof(AudioClip) ? new AudioClip(name, 0f) : (Object)GameObject.CreatePrefab(name);
+                _cache[(type, path)] = found;
+            }
+            return found as T ?? (found as GameObject)?.GetComponent<T>();
+        }
+    }
+}
