@@ -396,6 +396,7 @@ public class MainMenuUI : MonoBehaviour
     public void UpdateUI()
     {
         int level = PlayerSaveManager.instance.PlayerSave.lv;
+        lvText.text = level.ToString();        //等级                 
         if (level > LoadConfigTool.instance.dataHolder.gameConfig.exp.Count)
         {
             expText.text = "--/--";
@@ -405,7 +406,6 @@ public class MainMenuUI : MonoBehaviour
         {
             int nowPoint = PlayerSaveManager.instance.PlayerSave.exp;
             int nextPoint = LoadConfigTool.instance.dataHolder.gameConfig.exp[level - 1];
-            lvText.text = level.ToString();        //等级                 
             expBar.fillAmount = (float)nowPoint / nextPoint;
             expText.text = nowPoint + " / " + nextPoint;    //经验值
         }

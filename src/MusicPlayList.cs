@@ -116,7 +116,7 @@ public class MusicPlayList : MonoBehaviour
 
     public void PlayVoiceByName( string voiceName )
     {
-        if( _isActive )
+        if( _isActive && playVoice )
         {
             _voicePlayer.PlayOneShot( GetVoiceClip( voiceName ) );
         }

@@ -468,7 +468,7 @@ public class PlayerSaveManager
                             DateTime dt = _playerSaveData.dateTimeDic[timeKeyList[i]].ToLocalTimeFromUnix();
                             float foodUpCycle = LoadConfigTool.instance.dataHolder.gameConfig.foodUpCycle;
                             double otherMod = (DateTime.Now - dt).TotalSeconds % foodUpCycle;
-                            int up = (int)((DateTime.Now - dt).TotalSeconds / foodUpCycle);
+                            int up = (int)((DateTime.Now - dt).TotalSeconds / foodUpCycle) + 1;
 
                             if (isFirst)
                             {

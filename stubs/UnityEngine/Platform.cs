@@ -178,13 +178,13 @@ namespace UnityEngine
     /// <summary>A real ping in the background, one second at most.</summary>
     public sealed class Ping
     {
-        private volatile bool _isDone;
+        private readonly Task _task;
         private volatile int _time = -1;
 
         public Ping(string address)
         {
             ip = address;
-            Task.Run(() =>
+            _task = Task.Run(() =>
             {
                 try
                 {
@@ -198,12 +198,13 @@ namespace UnityEngine
                 {
                     _time = -1;
                 }
-                _isDone = true;
             });
         }
 
         public string ip { get; }
-        public bool isDone => _isDone;
+        // Frames run faster than real time here, so a frame that asks waits for the answer (at
+        // most the one-second timeout), as a real frame would have taken that long.
+        public bool isDone => _task.Wait(1100);
         public int time => _time;
     }
 
