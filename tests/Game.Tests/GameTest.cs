@@ -2,6 +2,7 @@
  * Each test starts a new world: a new data folder, fresh game singletons, the host's scenes and
  * a fixed random seed; then it plays the host's commands.
  */
+using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,7 +21,7 @@ public abstract class GameTest
 		Application.persistentDataPath = dataPath;
 		PlayerSaveManager.instance = new PlayerSaveManager();
 		LoadConfigTool.instance = new LoadConfigTool();
-		Random.InitState(7);
+		UnityEngine.Random.InitState(7);
 		Host.Start(scene);
 	}
 
@@ -45,5 +46,35 @@ public abstract class GameTest
 	protected static PlayerSaveData Save
 	{
 		get { return PlayerSaveManager.instance.PlayerSave; }
+	}
+
+	protected static bool Active(string name)
+	{
+		GameObject go = Find(name);
+		return go != null && go.activeInHierarchy;
+	}
+
+	/// <summary>
+	/// What the game writes to standard output while play runs.
+	/// </summary>
+	protected static string Logged(Action play)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			play();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
+	protected static string Logged(params string[] commands)
+	{
+		return Logged(() => Run(commands));
 	}
 }

@@ -20,30 +20,9 @@ public class MenuTests : GameTest
 		return JsonMapper.ToObject<PlayerSaveData>(File.ReadAllText(Path.Combine(dataPath, "Save.json")));
 	}
 
-	static bool Active(string name)
-	{
-		return Find(name).activeSelf;
-	}
-
 	static long FoodDue(double cycles)
 	{
 		return DateTime.Now.AddSeconds(cycles * LoadConfigTool.instance.dataHolder.gameConfig.foodUpCycle).ToLocalTimeSpanFromDateTime();
-	}
-
-	static string Logged(params string[] commands)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			Run(commands);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
 	}
 
 	[Fact]
