@@ -8,30 +8,15 @@ namespace UnityEngine.AI
         private Vector3 _destination;
 
         [field: SerializeField] public float speed { get; set; } = 3.5f;
-        [field: SerializeField] public float angularSpeed { get; set; } = 120f;
         [field: SerializeField] public float stoppingDistance { get; set; }
         public bool isStopped { get; set; }
         public Vector3 velocity { get; set; }
-
-        public Vector3 destination
-        {
-            get { return _hasPath ? _destination : transform.position; }
-            set { SetDestination(value); }
-        }
-
-        public float remainingDistance => _hasPath ? Flat(_destination - transform.position).magnitude : 0f;
 
         public bool SetDestination(Vector3 target)
         {
             _destination = target;
             _hasPath = true;
             return true;
-        }
-
-        public void ResetPath()
-        {
-            _hasPath = false;
-            velocity = Vector3.zero;
         }
 
         internal void Move(float deltaTime)

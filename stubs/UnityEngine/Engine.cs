@@ -414,7 +414,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float time => (float)Engine._now;
-        public static float realtimeSinceStartup => (float)Engine._now;
     }
 
     public class YieldInstruction

@@ -14,12 +14,6 @@ namespace UnityEngine.Events
         [SerializeField] private List<Delegate> _persistent = new List<Delegate>();
         [SerializeField] private List<Delegate> _runtime = new List<Delegate>();
 
-        /// <summary>Removes the listeners added by AddListener; persistent ones stay, as in Unity.</summary>
-        public void RemoveAllListeners()
-        {
-            _runtime.Clear();
-        }
-
         private protected void Add(Delegate call, bool persistent)
         {
             (persistent ? _persistent : _runtime).Add(call);

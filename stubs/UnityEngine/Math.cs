@@ -186,12 +186,6 @@ namespace UnityEngine
             return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb).Normalized();
         }
 
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-            return dot > 0.999999f ? 0f : Degrees(MathF.Acos(dot) * 2f);
-        }
-
         public static Quaternion Inverse(Quaternion q)
         {
             float n = Dot(q, q);
@@ -264,13 +258,7 @@ namespace UnityEngine
         public static float Max(float a, float b) => a > b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            return Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
-        }
     }
 
     public static class Random
@@ -327,13 +315,8 @@ namespace UnityEngine
         }
 
         public static Color white => new Color(1f, 1f, 1f);
-        public static Color black => new Color(0f, 0f, 0f);
         public static Color red => new Color(1f, 0f, 0f);
-        public static Color green => new Color(0f, 1f, 0f);
-        public static Color blue => new Color(0f, 0f, 1f);
         public static Color yellow => new Color(1f, 0.921568632f, 0.0156862754f);
-        public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
 
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }

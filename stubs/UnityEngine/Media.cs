@@ -51,7 +51,6 @@ namespace UnityEngine
 
         [field: SerializeField] public AudioClip clip { get; set; }
         [field: SerializeField] public float pitch { get; set; } = 1f;
-        [field: SerializeField] public float volume { get; set; } = 1f;
         [field: SerializeField] public bool loop { get; set; }
 
         public bool isPlaying => _playing && (loop || Engine._now < _end) || Engine._now < _oneShotEnd;

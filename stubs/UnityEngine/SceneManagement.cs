@@ -4,15 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         private static readonly Dictionary<string, Action> _builders = new Dictionary<string, Action>();
-        private static string _active = "";
         private static AsyncOperation _loading;
         private static string _loadingName;
         private static int _loadingFrames;
@@ -21,11 +15,6 @@ namespace UnityEngine.SceneManagement
         public static void RegisterScene(string name, Action build)
         {
             _builders[name] = build;
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = _active };
         }
 
         /// <summary>Destroys every scene object not kept by DontDestroyOnLoad and builds the scene, at once.</summary>
@@ -69,7 +58,6 @@ namespace UnityEngine.SceneManagement
 
         internal static void Reset()
         {
-            _active = "";
             _loading = null;
         }
 
@@ -92,7 +80,6 @@ namespace UnityEngine.SceneManagement
                     Engine.DestroyNow(go);
                 }
             }
-            _active = sceneName;
             _builders[sceneName]();
         }
     }

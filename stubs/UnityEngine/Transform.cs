@@ -67,13 +67,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public int childCount => _children.Count;
-
-        public Transform GetChild(int index)
-        {
-            return _children[index];
-        }
-
         public void SetParent(Transform parent, bool worldPositionStays = true)
         {
             if (ReferenceEquals(parent, _parent))

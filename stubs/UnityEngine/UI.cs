@@ -13,7 +13,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         [field: SerializeField] public string text { get; set; } = "";
-        [field: SerializeField] public int fontSize { get; set; } = 14;
     }
 
     public class Image : Graphic
