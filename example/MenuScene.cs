@@ -143,31 +143,28 @@ public static class MenuScene
 		card.upgradeButton = Build.Button("UpgradeButton", panel, card.Upgrade);
 		card.upgradeButtonText = Build.Text("UpgradeButtonText", card.upgradeButton.gameObject);
 		card.upgradeButtonCostText = Build.Text("UpgradeButtonCostText", card.upgradeButton.gameObject);
-		card.cardCollectedObj = Build.Obj("CardCollected", panel);
-		card.cardCollectedText = Build.Text("CardCollectedText", card.cardCollectedObj);
-		card.healthObj = Build.Obj("Health", panel);
-		card.healthText = Build.Text("HealthText", card.healthObj);
-		card.damageObj = Build.Obj("Damage", panel);
-		card.damageText = Build.Text("DamageText", card.damageObj);
-		card.attackRangeObj = Build.Obj("AttackRange", panel);
-		card.attackRangeText = Build.Text("AttackRangeText", card.attackRangeObj);
-		card.attackSpeedObj = Build.Obj("AttackSpeed", panel);
-		card.attackSpeedText = Build.Text("AttackSpeedText", card.attackSpeedObj);
-		card.speedObj = Build.Obj("Speed", panel);
-		card.speedText = Build.Text("SpeedText", card.speedObj);
-		card.numObj = Build.Obj("Num", panel);
-		card.numText = Build.Text("NumText", card.numObj);
-		card.radiusObj = Build.Obj("Radius", panel);
-		card.radiusText = Build.Text("RadiusText", card.radiusObj);
-		card.durationObj = Build.Obj("Duration", panel);
-		card.durationText = Build.Text("DurationText", card.durationObj);
-		card.coolDownObj = Build.Obj("CoolDown", panel);
-		card.coolDownText = Build.Text("CoolDownText", card.coolDownObj);
+		card.cardCollectedObj = Row("CardCollected", panel, out card.cardCollectedText);
+		card.healthObj = Row("Health", panel, out card.healthText);
+		card.damageObj = Row("Damage", panel, out card.damageText);
+		card.attackRangeObj = Row("AttackRange", panel, out card.attackRangeText);
+		card.attackSpeedObj = Row("AttackSpeed", panel, out card.attackSpeedText);
+		card.speedObj = Row("Speed", panel, out card.speedText);
+		card.numObj = Row("Num", panel, out card.numText);
+		card.radiusObj = Row("Radius", panel, out card.radiusText);
+		card.durationObj = Row("Duration", panel, out card.durationText);
+		card.coolDownObj = Row("CoolDown", panel, out card.coolDownText);
 		GameObject notice = Build.Hidden("UpgradeSuccessNotice", panel);
 		card.upgradeSuccessNotice = notice.AddComponent<PopNoticeTextTool>();
 		card.upgradeSuccessNotice.noticeText = notice.AddComponent<Text>();
 		Build.Button("CloseCardButton", panel, card.ClosePanel);
 		return card;
+	}
+
+	static GameObject Row(string name, GameObject panel, out Text text)
+	{
+		GameObject row = Build.Obj(name, panel);
+		text = Build.Text(name + "Text", row);
+		return row;
 	}
 
 	static void ChargePanel(GameObject canvas)
