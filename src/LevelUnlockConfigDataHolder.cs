@@ -44,8 +44,7 @@ public class LevelUnlockConfigDataHolder
 		int num = 0;
 		if (allLevelData.ContainsKey(levelID))
         {
-			// The result is the level's rewardCardNumMin; rewardCardNumMax is not read.
-			num = allLevelData[levelID].rewardCardNumMin;
+			num = UnityEngine.Random.Range(allLevelData[levelID].rewardCardNumMin, allLevelData[levelID].rewardCardNumMax + 1);
         }
 		return num;
     }

@@ -242,7 +242,7 @@ public class PlayerSaveManager
     {
         string randSkill = string.Empty;
         List<string> tmpList = new List<string>();
-        Dictionary<string, int> dropWeightDic = LoadConfigTool.instance.dataHolder.supportSkillData.GetSkillWeightDic();
+        Dictionary<string, int> dropWeightDic = new Dictionary<string, int>(LoadConfigTool.instance.dataHolder.supportSkillData.GetSkillWeightDic());
         int totalWeight = 0;
         foreach (string skill in dropWeightDic.Keys)
         {

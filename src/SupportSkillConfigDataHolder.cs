@@ -21,8 +21,7 @@ public class SupportSkillConfigDataHolder
 				_skillWeightDic.Add(skillId, supportSkill[skillId].weight);
             }
         }
-		// Callers receive the cached dictionary itself, so any edits they make carry into later
-		// calls.
+		// Callers receive the cached dictionary itself; the card drop draws on a copy of it.
 		return _skillWeightDic;
     }
 

@@ -60,7 +60,7 @@ public class LibraryTests
 		Assert.Equal(new[] { 5, 0 }, new[] { level.GetEnemyLimitNum("E0002"), level.GetEnemyLimitNum("E0009") });
 		Assert.Equal(7.5f, level.GetSecondByPoint(3));
 		Assert.Equal(new[] { "Level 2", "" }, new[] { levels.GetUnlockLevelName("S0003"), levels.GetUnlockLevelName("S0009") });
-		Assert.Equal(new[] { 2, 0, 0 }, new[] { levels.GetRandomRewardCardNum("Level3"), levels.GetRandomRewardCardNum("Level9"), levels.GetRandomRewardGold("Level9") });
+		Assert.Equal(new[] { 0, 0 }, new[] { levels.GetRandomRewardCardNum("Level9"), levels.GetRandomRewardGold("Level9") });
 		Dictionary<string, int> weights = data.supportSkillData.GetSkillWeightDic();
 		Assert.Equal(new[] { 6, 10, 5 }, new[] { weights.Count, weights["S0001"], weights["S0004"] });
 	}

@@ -164,6 +164,31 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void M7_LevelResults_DrawTheCardCountAndKeepTheConfiguredDropOdds()
+	{
+		Start("MainMenu");
+		Run("click Level1Button OnPointerClick");
+		SupportSkillConfigDataHolder skills = LoadConfigTool.instance.dataHolder.supportSkillData;
+		foreach (string skill in skills.supportSkill.Keys)
+		{
+			Save.unlockedSkill[skill] = 1;
+			Save.skillCardCollect[skill] = 1;
+		}
+		Save.levelRating["Level1"] = 1;
+		List<int> counts = new List<int>();
+		List<string> dropped = new List<string>();
+		for (int i = 0; i < 40; i++)
+		{
+			PlayerSaveManager.instance.CheckLevelRewardUnlock(1, out int gold, out List<string> cards, out Dictionary<string, int> drops);
+			counts.Add(drops.Values.Sum());
+			dropped.AddRange(cards);
+		}
+		Assert.Equal(new[] { 1, 2 }, counts.Distinct().OrderBy(n => n));
+		Assert.Equal(new[] { 10, 8, 6, 5, 5, 8 }, skills.GetSkillWeightDic().Values);
+		Assert.True(dropped.Skip(dropped.Count / 2).Distinct().Count() > 1);
+	}
+
+	[Fact]
 	public void M8_FoodTimer_GrowsFoodEachCycleWhileTheMenuRuns()
 	{
 		Start("MainMenu");
