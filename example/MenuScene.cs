@@ -125,6 +125,11 @@ public static class MenuScene
 		menu.upgradeCardUI = UpgradePanel(canvas);
 		menu.selectArmyManagerUI = army;
 		Build.Button("AudioButton", canvas, () => MusicPlayList.instance.SetAudioEnable());
+		GameObject exit = GameObject.CreatePrefab("ExitGamePanel");
+		Build.Text("ExitText", exit, "Quit the game?");
+		Build.Button("QuitButton", exit, menu.QuitGame);
+		Build.Button("BackButton", exit, () => exit.SetActive(false));
+		Resources.Register("UI/ExitGamePanel", exit);
 		ChargePanel(canvas);
 
 		Build.Activate(Analytics(), SpriteTool(), Music(), LoadScreen(), canvas);

@@ -222,5 +222,11 @@ namespace UnityEngine
             }
             return found as T ?? (found as GameObject)?.GetComponent<T>();
         }
+
+        /// <summary>Host API: the object that Load gives for that path.</summary>
+        public static void Register(string path, Object asset)
+        {
+            _cache[(asset.GetType(), path)] = asset;
+        }
     }
 }

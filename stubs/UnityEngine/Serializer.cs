@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -97,7 +98,16 @@ namespace UnityEngine
                 case Object o:
                     return map.TryGetValue(o, out object copy) ? copy : o;
                 case Delegate d:
-                    return d.Target != null && map.TryGetValue(d.Target, out object target) ? Delegate.CreateDelegate(d.GetType(), target, d.Method) : d;
+                    if (d.Target == null)
+                    {
+                        return d;
+                    }
+                    if (!map.TryGetValue(d.Target, out object target))
+                    {
+                        // A lambda stands for a call with an argument: what it names in the hierarchy is pointed at the copy too.
+                        target = d.Target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false) ? Copy(d.Target, map, depth) : d.Target;
+                    }
+                    return Delegate.CreateDelegate(d.GetType(), target, d.Method);
                 case Array array:
                     Array newArray = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
                     for (int i = 0; i < array.Length; i++)

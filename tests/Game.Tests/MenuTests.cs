@@ -211,8 +211,11 @@ public class MenuTests : GameTest
 		Assert.True(panel.activeInHierarchy);
 		Assert.Equal("Canvas2D", panel.transform.parent.name);
 		Assert.Contains("Ad: interstitial shown", log);
-		Run("click MainMenuUI QuitGame");
-		Assert.True(Application.isQuitRequested);
+		Assert.Equal("Quit the game?", Text("ExitText"));
+		Run("click BackButton OnPointerClick");
+		Assert.False(panel.activeSelf || Application.isQuitRequested);
+		Run("key Escape", "click QuitButton OnPointerClick");
+		Assert.True(panel.activeSelf && Application.isQuitRequested);
 	}
 
 	[Fact]
