@@ -152,7 +152,7 @@ public static class Host
 	}
 
 	/// <summary>
-	/// The screen as text: active texts, images with a sprite or a part fill, and living things.
+	/// The screen as text: active texts, images with a sprite or a part fill, sounds heard and living things.
 	/// </summary>
 	public static string Show()
 	{
@@ -181,6 +181,11 @@ public static class Host
 			if (image != null && (image.sprite != null || image.fillAmount < 1f))
 			{
 				screen.AppendLine(name + ": [" + (image.sprite != null ? image.sprite.name : "") + (image.fillAmount < 1f ? " " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "") + "]");
+			}
+			AudioSource source = go.GetComponent<AudioSource>();
+			if (source != null && source.heard != null)
+			{
+				screen.AppendLine("Sound: " + source.heard.name);
 			}
 			Heath heath = go.GetComponent<Heath>();
 			if (heath != null)

@@ -89,7 +89,7 @@ namespace UnityEngine
             Time.deltaTime = 0f;
             Time.frameCount = 0;
             Input.Reset();
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.Reset();
             Resources._cache.Clear();
             SceneManager.Reset();
             Application.isQuitRequested = false;

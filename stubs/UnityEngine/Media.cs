@@ -48,12 +48,16 @@ namespace UnityEngine
         private bool _playing;
         private double _end;
         private double _oneShotEnd;
+        private AudioClip _oneShot;
 
         [field: SerializeField] public AudioClip clip { get; set; }
         [field: SerializeField] public float pitch { get; set; } = 1f;
         [field: SerializeField] public bool loop { get; set; }
 
         public bool isPlaying => _playing && (loop || Engine._now < _end) || Engine._now < _oneShotEnd;
+
+        /// <summary>Host API: what is heard: the last one-shot's clip while it plays, else the played clip; null in silence.</summary>
+        public AudioClip heard => Engine._now < _oneShotEnd ? _oneShot : isPlaying ? clip : null;
 
         public void Play()
         {
@@ -75,6 +79,7 @@ namespace UnityEngine
             if (clip != null && isActiveAndEnabled)
             {
                 _oneShotEnd = Math.Max(_oneShotEnd, Engine._now + clip.length);
+                _oneShot = clip;
             }
         }
 

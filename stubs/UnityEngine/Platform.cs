@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.NetworkInformation;
 using System.Threading.Tasks;
 
@@ -152,20 +153,41 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Kept in PlayerPrefs.txt in the data folder, a "key=value" line each: read on first use, written at each set.</summary>
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+        private static Dictionary<string, int> _values;
 
-        public static int GetInt(string key, int defaultValue = 0) => _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => _values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static void SetInt(string key, int value) => _values[key] = value;
-        public static void SetFloat(string key, float value) => _values[key] = value;
-        public static bool HasKey(string key) => _values.ContainsKey(key);
-        public static void DeleteAll() => _values.Clear();
+        private static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 
-        public static void Save()
+        private static Dictionary<string, int> Values
         {
+            get
+            {
+                if (_values == null)
+                {
+                    _values = new Dictionary<string, int>();
+                    foreach (string line in File.Exists(FilePath) ? File.ReadAllLines(FilePath) : new string[0])
+                    {
+                        string[] pair = line.Split('=');
+                        _values[pair[0]] = int.Parse(pair[1]);
+                    }
+                }
+                return _values;
+            }
         }
+
+        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out int v) ? v : defaultValue;
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+
+        public static void SetInt(string key, int value)
+        {
+            Values[key] = value;
+            File.WriteAllLines(FilePath, Values.Select(pair => pair.Key + "=" + pair.Value));
+        }
+
+        /// <summary>A new world reads the data folder afresh.</summary>
+        internal static void Reset() => _values = null;
     }
 
     /// <summary>A real ping in the background, one second at most.</summary>

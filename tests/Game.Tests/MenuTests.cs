@@ -231,7 +231,8 @@ public class MenuTests : GameTest
 		Assert.False(music.isPlaying || voice.isPlaying);
 		Run("click Level1Button OnPointerClick");
 		Assert.False(voice.isPlaying);
-		Run("load MainMenu", "wait 0.1");
+		Start("MainMenu", dataPath);
+		Run("wait 0.1");
 		music = Find("Music").GetComponent<AudioSource>();
 		Assert.False(music.isPlaying);
 		Run("click AudioButton OnPointerClick", "wait 0.1");
