@@ -278,13 +278,17 @@ public static class FightScene
 
 	/// <summary>
 	/// The support skills, named by id, inactive in the middle of the field until Setup; their
-	/// values are the skill config's first level.
+	/// damage and range are the skill config's first level, but the decoy and the single thunder
+	/// reach farther (8 and 10), to the enemies near the middle; cycle and life times are the
+	/// scene's. The fire bomb's animator starts in its "Attack" state, whose event burns.
 	/// </summary>
 	static void Skills()
 	{
 		const int enemies = 1 << EnemyLayer;
 		GameObject bomb = Skill("S0001", PlayerLayer);
-		bomb.AddComponent<Animator>().AddState("Attack", null, "Attack");
+		Animator fire = bomb.AddComponent<Animator>();
+		fire.AddState("Attack", null, "Attack");
+		fire.SetDefaultState("Attack");
 		Setup(bomb.AddComponent<FireBombSupport>(), 50f, 0f, 0f, false, 5f, 5f, enemies);
 
 		Setup(Skill("S0002", PlayerLayer).AddComponent<FireWallSupport>(), 10f, 1f, 5f, false, 3f, 12f, enemies);
@@ -299,7 +303,7 @@ public static class FightScene
 		SubstituteSupport substitute = decoy.AddComponent<SubstituteSupport>();
 		substitute.anim = anim;
 		substitute.hitEffectName = "SubstituteHit";
-		Setup(substitute, 0f, 1f, 10f, false, 8f, 8f, enemies);
+		Setup(substitute, 5f, 1f, 10f, false, 8f, 8f, enemies);
 		Heath heath = decoy.AddComponent<Heath>();
 		heath.invincible = true;
 		heath.OnHitEvent.AddPersistentListener(substitute.OnHit);

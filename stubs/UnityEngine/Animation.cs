@@ -1,5 +1,5 @@
-// Stand-in for Unity's Animator: parameters, and triggers that enter host-defined states whose behaviours and
-// clip events run on the animator's own update.
+// Stand-in for Unity's Animator: parameters, and triggers (or, on enable, the default state) that enter host-defined
+// states whose behaviours and clip events run on the animator's own update.
 using System;
 using System.Collections.Generic;
 
@@ -29,12 +29,19 @@ namespace UnityEngine
         [SerializeField] private List<State> _states = new List<State>();
         private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
         private readonly List<string> _triggers = new List<string>();
+        [SerializeField] private string _defaultState;
 
         /// <summary>Host API: a state entered by the trigger of the same name; on entry its behaviours' OnStateEnter
         /// run, then each clip event is sent as a message to this object, in order.</summary>
         public void AddState(string stateName, StateMachineBehaviour[] behaviours, params string[] events)
         {
             _states.Add(new State { name = stateName, behaviours = behaviours ?? new StateMachineBehaviour[0], events = events });
+        }
+
+        /// <summary>Host API: the state entered, as by its trigger, each time the animator is enabled.</summary>
+        public void SetDefaultState(string stateName)
+        {
+            _defaultState = stateName;
         }
 
         public void SetFloat(string name, float value)
@@ -90,6 +97,14 @@ namespace UnityEngine
                 {
                     gameObject.SendMessage(message);
                 }
+            }
+        }
+
+        private void OnEnable()
+        {
+            if (!string.IsNullOrEmpty(_defaultState))
+            {
+                SetTrigger(_defaultState);
             }
         }
 

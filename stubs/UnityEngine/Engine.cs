@@ -68,7 +68,7 @@ namespace UnityEngine
             _inFrame = false;
         }
 
-        /// <summary>Destroys every object (scene, kept and prefabs) and clears time, input, PlayerPrefs and queued work.</summary>
+        /// <summary>Destroys every object (scene, kept and prefabs), clears time, input and queued work, and has PlayerPrefs read afresh.</summary>
         public static void Reset()
         {
             _inFrame = false;

@@ -125,13 +125,13 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F5_FireBomb_AttackDamagesTheEnemiesInItsRadius()
+	public void F5_FireBomb_SetupBurnsTheEnemiesInItsRadiusOnce()
 	{
 		Start("FightScene");
 		Run("click EnemyManager SetActive");
 		Spawn("E0002", 3f);
 		Spawn("E0002", 7f);
-		Run("click S0001 Setup", "wait 0.1", "click S0001 Attack");
+		Run("click S0001 Setup", "wait 1");
 		Assert.Equal(new[] { 150f, 200f }, new[] { Heath("E0002001").health, Heath("E0002002").health });
 	}
 
