@@ -142,7 +142,7 @@ public class EnemyManager : MonoBehaviour
                             _bTime += LoadConfigTool.instance.CurrentSceneConfig.GetSecondByPoint(_currentBornEnemyList[num].needPoint);
                             _currentBornList.Add(_currentBornEnemyList[num].objName);
                         }
-                        else
+                        else if (_currentBornEnemyList.Exists(e => e.totalNum != 1 || !_currentBornList.Contains(e.objName)))
                         {
                             i--;
                         }

@@ -151,6 +151,7 @@ public class Heath : MonoBehaviour
 		if(_hpUI != null){
 			
 			_hpUI.DestorySelf();
+			_hpUI = null;
 		}
 	}
 

@@ -181,7 +181,7 @@ public class MusicPlayList : MonoBehaviour
     /// </summary>
     public void PlayEffectVoice( string voiceName,Vector3 pos )
     {
-        if( !_isActive )
+        if( !_isActive || !playVoice )
             return;
         PathologicalGames.PoolManager.Pools["AudioPool"].Spawn(voiceName,pos,Quaternion.identity);
     }

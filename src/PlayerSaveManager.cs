@@ -411,7 +411,7 @@ public class PlayerSaveManager
         }
         else
         {
-            rewardGold = 20 * Mathf.CeilToInt((float)(starNum / 10)) + (starNum % 10) * 5;
+            rewardGold = 20 * Mathf.CeilToInt((float)starNum / 10) + (starNum % 10) * 5;
         }
 
         _playerSaveData.gold += rewardGold;

@@ -47,7 +47,7 @@ public class RepeatPressEventTrigger : MonoBehaviour, IPointerDownHandler, IPoin
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        if (!_isLongPress)
+        if (_isPointDown && !_isLongPress)
         {
             onClick.Invoke();
         }

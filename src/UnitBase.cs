@@ -226,6 +226,10 @@ public class UnitBase : MonoBehaviour {
             if (this.hasCycleSkill && this._isSkill)
             {
                 this._isSkill = false;
+                if (this.skillEffectObj != null)
+                {
+                    this.skillEffectObj.SetActive(false);
+                }
             }
             this._myAnim.SetTrigger("Stun");
             this._unitMoveTool.StopMove();

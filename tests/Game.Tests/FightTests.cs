@@ -4,6 +4,7 @@
  */
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -60,6 +61,14 @@ public class FightTests : GameTest
 		Assert.False(Active("E0001005"));
 		Run("wait 0.3");
 		Assert.True(Active("E0001005"));
+		// three picks a roll, but two kinds of one enemy each: the roll takes both and ends
+		Start("FightScene");
+		LoadConfigTool.instance.LoadSceneConfig("Level2");
+		LevelConfigData level = LoadConfigTool.instance.CurrentSceneConfig;
+		level.randomNumMin = level.randomNumMax = 3;
+		level.unit["E0001"].num = level.unit["E0002"].num = 1;
+		Assert.True(Task.Run(() => Run("load FightScene", "wait 1.1")).Wait(10000));
+		Assert.True(Active("E0001002") && Active("E0002001"));
 	}
 
 	[Fact]
@@ -188,7 +197,9 @@ public class FightTests : GameTest
 		Run("click EnemyManager SetActive", "click H0001 OnPointerDown", "wait 0.3", "click H0001 OnPointerUp");
 		Assert.True(Active("H0001002"));
 		Assert.Null(Find("H0001003"));
-		Run("wait 16", "click H0001 OnPointerDown", "wait 1.5", "click H0001 OnPointerUp", "wait 0.1");
+		Run("wait 16", "click H0001 OnPointerDown", "wait 0.3", "click H0001 OnPointerExit", "click H0001 OnPointerUp");
+		Assert.Null(Find("H0001003"));
+		Run("click H0001 OnPointerDown", "wait 1.5", "click H0001 OnPointerUp", "wait 0.1");
 		Assert.True(Active("H0001008"));
 		Assert.Null(Find("H0001009"));
 		Assert.Equal(1, Find("HUDManager").GetComponent<HUDManager>().CurrentPoint);
@@ -282,6 +293,9 @@ public class FightTests : GameTest
 		Assert.Equal(new[] { "Untagged", "Untagged" }, new[] { Find("H0001001").tag, Find("H0001002").tag });
 		Assert.Equal(120f, Heath("H0001001").health);
 		Assert.Null(Find("H0001003"));
+		int bars = UnityEngine.Object.FindObjectsOfType<HealthBar>().Length;
+		Run("click H0001001 DestoryHpBar", "click H0001001 Respawn");
+		Assert.Equal(bars, UnityEngine.Object.FindObjectsOfType<HealthBar>().Length);
 	}
 
 	[Fact]
