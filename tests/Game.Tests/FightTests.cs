@@ -46,7 +46,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F1_EnemyWaves_ComeFromTheLevelWithSmokeAndTheBaseHasThePlayersLevelHp()
+	public async Task F1_EnemyWaves_ComeFromTheLevelWithSmokeAndTheBaseHasThePlayersLevelHp()
 	{
 		Start("FightScene");
 		Save.lv = 2;
@@ -67,7 +67,7 @@ public class FightTests : GameTest
 		LevelConfigData level = LoadConfigTool.instance.CurrentSceneConfig;
 		level.randomNumMin = level.randomNumMax = 3;
 		level.unit["E0001"].num = level.unit["E0002"].num = 1;
-		Assert.True(Task.Run(() => Run("load FightScene", "wait 1.1")).Wait(10000));
+		await Task.Run(() => Run("load FightScene", "wait 1.1")).WaitAsync(TimeSpan.FromSeconds(10));
 		Assert.True(Active("E0001002") && Active("E0002001"));
 	}
 
