@@ -15,17 +15,17 @@ public class BulletAttack : UnityEngine.MonoBehaviour {
     }
 
     public void AttackEvent(UnityEngine.GameObject target) {
-        float num = 0f;
+        float distance = 0f;
         if (target.tag == "Building") {
-            num = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
-            num = num - target.GetComponent<UnityEngine.BoxCollider>().size.x / 2f;
+            distance = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
+            distance = distance - target.GetComponent<UnityEngine.BoxCollider>().size.x / 2f;
         } else {
-            num = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
+            distance = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
         }
-        if (num >= _myUnitBase.attackRange + 1f) {
+        if (distance >= _myUnitBase.attackRange + 1f) {
             return;
         }
-        UnityEngine.Transform transform = PathologicalGames.PoolManager.Pools["Bullet"].Spawn(bulletName, _myUnitBase.bulletBornPos.position, UnityEngine.Quaternion.identity);
-        transform.GetComponent<VBullet>().setTarget(target, _myUnitBase.damage, !boomBullet, _myUnitBase.attackLayer, isLine);
+        UnityEngine.Transform bullet = PathologicalGames.PoolManager.Pools["Bullet"].Spawn(bulletName, _myUnitBase.bulletBornPos.position, UnityEngine.Quaternion.identity);
+        bullet.GetComponent<VBullet>().setTarget(target, _myUnitBase.damage, !boomBullet, _myUnitBase.attackLayer, isLine);
     }
 }

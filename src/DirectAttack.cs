@@ -11,14 +11,14 @@ public class DirectAttack : UnityEngine.MonoBehaviour {
     }
 
     public void AttackEvent(UnityEngine.GameObject target) {
-        float num = 0f;
+        float distance = 0f;
         if (target.tag == "Building") {
-            num = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
-            num = num - target.GetComponent<UnityEngine.BoxCollider>().size.x / 2f;
+            distance = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
+            distance = distance - target.GetComponent<UnityEngine.BoxCollider>().size.x / 2f;
         } else {
-            num = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
+            distance = UnityEngine.Vector3.Distance(_myTransf.position, target.transform.position);
         }
-        if (num >= _myUnitBase.attackRange + 1f) {
+        if (distance >= _myUnitBase.attackRange + 1f) {
             return;
         }
         Heath heath = target.GetComponent<Heath>();

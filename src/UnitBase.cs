@@ -105,40 +105,40 @@ public class UnitBase : MonoBehaviour {
 
         if (this._target == null) {
             this._isLocked = false;
-            Collider[] array = Physics.OverlapSphere(this._myTransf.position, 15f, this.attackLayer.value);
-            float num = 100f;
-            GameObject gameObject = null;
-            GameObject gameObject2 = null;
-            if (array != null && array.Length > 0) {
-                for (int i = 0; i < array.Length; i++) {
-                    if (!array[i].tag.Equals("Death")) {
-                        if (array[i].tag.Equals("Building")) {
-                            if (!(gameObject != null)) {
-                                float num2 = Vector3.Distance(this._myTransf.position, array[i].transform.position);
-                                if (num2 < num) {
-                                    num = num2;
-                                    gameObject2 = array[i].gameObject;
+            Collider[] enemyArray = Physics.OverlapSphere(this._myTransf.position, 15f, this.attackLayer.value);
+            float nearestDistance = 100f;
+            GameObject nearestUnit = null;
+            GameObject nearestBuilding = null;
+            if (enemyArray != null && enemyArray.Length > 0) {
+                for (int i = 0; i < enemyArray.Length; i++) {
+                    if (!enemyArray[i].tag.Equals("Death")) {
+                        if (enemyArray[i].tag.Equals("Building")) {
+                            if (nearestUnit == null) {
+                                float distance = Vector3.Distance(this._myTransf.position, enemyArray[i].transform.position);
+                                if (distance < nearestDistance) {
+                                    nearestDistance = distance;
+                                    nearestBuilding = enemyArray[i].gameObject;
                                 }
                             }
                         }
                         else {
-                            if (gameObject2 != null) {
-                                num = 100f;
-                                gameObject2 = null;
+                            if (nearestBuilding != null) {
+                                nearestDistance = 100f;
+                                nearestBuilding = null;
                             }
-                            float num2 = Vector3.Distance(this._myTransf.position, array[i].transform.position);
-                            if (num2 < num) {
-                                num = num2;
-                                gameObject = array[i].gameObject;
+                            float distance = Vector3.Distance(this._myTransf.position, enemyArray[i].transform.position);
+                            if (distance < nearestDistance) {
+                                nearestDistance = distance;
+                                nearestUnit = enemyArray[i].gameObject;
                             }
                         }
                     }
                 }
-                if (gameObject != null) {
-                    this._target = gameObject;
+                if (nearestUnit != null) {
+                    this._target = nearestUnit;
                 } else
-                if (gameObject2 != null) {
-                    this._target = gameObject2;
+                if (nearestBuilding != null) {
+                    this._target = nearestBuilding;
                 }
                 if (this._target != null) {
                     this.MoveTo(this._target.transform.position);
@@ -155,38 +155,38 @@ public class UnitBase : MonoBehaviour {
                 this._target = null;
                 return;
             }
-            float num = 0f;
+            float targetDistance = 0f;
             if (this._target.tag == "Building") {
-                Collider[] array2 = Physics.OverlapSphere(this._myTransf.position, this.attackRange, this.attackLayer.value);
-                if (array2 != null && array2.Length > 0) {
-                    float num3 = 100f;
-                    for (int i = 0; i < array2.Length; i++) {
-                        if (!array2[i].tag.Equals("Death")) {
-                            if (array2[i].tag.Equals("Building")) {
+                Collider[] enemyArray = Physics.OverlapSphere(this._myTransf.position, this.attackRange, this.attackLayer.value);
+                if (enemyArray != null && enemyArray.Length > 0) {
+                    float nearestDistance = 100f;
+                    for (int i = 0; i < enemyArray.Length; i++) {
+                        if (!enemyArray[i].tag.Equals("Death")) {
+                            if (enemyArray[i].tag.Equals("Building")) {
                                 continue;
                             }
-                            float num4 = Vector3.Distance(this._myTransf.position, array2[i].transform.position);
-                            if (num4 < num3) {
-                                num3 = num4;
-                                this._target = array2[i].gameObject;
+                            float distance = Vector3.Distance(this._myTransf.position, enemyArray[i].transform.position);
+                            if (distance < nearestDistance) {
+                                nearestDistance = distance;
+                                this._target = enemyArray[i].gameObject;
                             }
                         }
                     }
                 }
             }
             if (this._target.tag == "Building") {
-                num = Vector3.Distance(this._myTransf.position, this._target.transform.position);
-                num = num - this._target.GetComponent<BoxCollider>().size.x / 2f;
+                targetDistance = Vector3.Distance(this._myTransf.position, this._target.transform.position);
+                targetDistance = targetDistance - this._target.GetComponent<BoxCollider>().size.x / 2f;
             } else {
-                num = Vector3.Distance(this._myTransf.position, this._target.transform.position);
+                targetDistance = Vector3.Distance(this._myTransf.position, this._target.transform.position);
             }
-            if (num < this.attackRange) {
+            if (targetDistance < this.attackRange) {
                 if (this._unitMoveTool.isMoving) {
                     this._unitMoveTool.StopMove();
                 }
                 else {
-                    Vector3 vector2 = this._target.transform.position - this._myTransf.position;
-                    Vector3 forward = Vector3.ProjectOnPlane(vector2, this._myTransf.TransformDirection(Vector3.up));
+                    Vector3 direction = this._target.transform.position - this._myTransf.position;
+                    Vector3 forward = Vector3.ProjectOnPlane(direction, this._myTransf.TransformDirection(Vector3.up));
                     this._myTransf.rotation = Quaternion.Slerp(this._myTransf.rotation, Quaternion.LookRotation(forward, this._myTransf.up), this._unitMoveTool.turningSpeed * Time.deltaTime);
                     if (Vector3.Dot(this._myTransf.TransformDirection(Vector3.forward).normalized, forward.normalized) >= 0.9f) {
                         this._isLocked = true;
@@ -201,15 +201,15 @@ public class UnitBase : MonoBehaviour {
                 }
             } else {
                 if (this._mcTime <= 0f) {
-                    Collider[] array3 = Physics.OverlapSphere(this._myTransf.position, this.attackRange + 1f, this.attackLayer.value);
-                    if (array3 != null && array3.Length > 0) {
-                        float num5 = Vector3.Distance(this._myTransf.position, this._target.transform.position);
-                        for (int k = 0; k < array3.Length; k++) {
-                            if (!array3[k].tag.Equals("Death")) {
-                                float num6 = Vector3.Distance(this._myTransf.position, array3[k].transform.position);
-                                if (num6 < num5) {
-                                    num5 = num6;
-                                    this._target = array3[k].gameObject;
+                    Collider[] enemyArray = Physics.OverlapSphere(this._myTransf.position, this.attackRange + 1f, this.attackLayer.value);
+                    if (enemyArray != null && enemyArray.Length > 0) {
+                        float nearestDistance = Vector3.Distance(this._myTransf.position, this._target.transform.position);
+                        for (int k = 0; k < enemyArray.Length; k++) {
+                            if (!enemyArray[k].tag.Equals("Death")) {
+                                float distance = Vector3.Distance(this._myTransf.position, enemyArray[k].transform.position);
+                                if (distance < nearestDistance) {
+                                    nearestDistance = distance;
+                                    this._target = enemyArray[k].gameObject;
                                 }
                             }
                         }

@@ -71,9 +71,9 @@ public class VBullet : MonoBehaviour {
 				_target.GetComponent<Heath>().HitAmour(_damage);
 			}
 		}else{
-			Collider[] array=Physics.OverlapSphere(_targetPos,boomRadius,_attackLayer.value);
-			for(int i=0;i<array.Length;i++){
-				Heath heath=array[i].GetComponent<Heath>();
+			Collider[] enemyArray=Physics.OverlapSphere(_targetPos,boomRadius,_attackLayer.value);
+			for(int i=0;i<enemyArray.Length;i++){
+				Heath heath=enemyArray[i].GetComponent<Heath>();
 				if(heath!=null){
 					heath.HitAmour(_damage);
 				}
