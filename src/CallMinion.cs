@@ -38,13 +38,13 @@ public class CallMinion : MonoBehaviour
             }
             else
             {
-                float attackTime;
-                float attackValue;
-                float totalHP;
-                float skillLifeTime;
-                float skillCD;
-                LoadConfigTool.instance.GetCurrentSceneUnitAttribute(minionName, out attackTime, out attackValue, out totalHP, out skillLifeTime, out skillCD);
-                minion.GetComponent<UnitBase>().SetupData(attackTime, attackValue, totalHP, skillLifeTime, skillCD);
+                float health;
+                float damage;
+                float attackRange;
+                float speed;
+                float attackSpeed;
+                LoadConfigTool.instance.GetCurrentSceneUnitAttribute(minionName, out health, out damage, out attackRange, out speed, out attackSpeed);
+                minion.GetComponent<UnitBase>().SetupData(health, damage, attackRange, speed, attackSpeed);
             }
         }
     }

@@ -228,13 +228,13 @@ public class EnemyManager : MonoBehaviour
             }
             else
             {
-                float attackTime;
-                float attackValue;
-                float totalHP;
-                float skillLifeTime;
-                float skillCD;
-                LoadConfigTool.instance.GetCurrentSceneUnitAttribute(objName, out attackTime, out attackValue, out totalHP, out skillLifeTime, out skillCD);
-                enemy.GetComponent<UnitBase>().SetupData(attackTime, attackValue, totalHP, skillLifeTime, skillCD);
+                float health;
+                float damage;
+                float attackRange;
+                float speed;
+                float attackSpeed;
+                LoadConfigTool.instance.GetCurrentSceneUnitAttribute(objName, out health, out damage, out attackRange, out speed, out attackSpeed);
+                enemy.GetComponent<UnitBase>().SetupData(health, damage, attackRange, speed, attackSpeed);
             }
 
             _enemyCurrentList.Add(enemy);
