@@ -13,12 +13,12 @@ public class LevelUnlockConfigDataHolder
     {
 		// Dictionary enumeration order is unspecified, so if several levels list the same card,
 		// any one of their names may come back.
-		foreach (string levelNam in allLevelData.Keys)
+		foreach (string levelId in allLevelData.Keys)
         {
-			if (allLevelData[levelNam].unlockData.Contains(cardId))
+			if (allLevelData[levelId].unlockData.Contains(cardId))
             {
 				// This returns the level's name field, not its dictionary key.
-				return allLevelData[levelNam].name;
+				return allLevelData[levelId].name;
             }
         }
 		return string.Empty;

@@ -25,8 +25,8 @@ public class MusicPlayList : MonoBehaviour
             PlayerPrefs.SetInt( "Audio", 0 );
         }
 
-        int tmp = PlayerPrefs.GetInt( "Audio" );
-        if( tmp == 0 )
+        int audioSetting = PlayerPrefs.GetInt( "Audio" );
+        if( audioSetting == 0 )
         {
             _isActive = true;
         }
@@ -38,9 +38,9 @@ public class MusicPlayList : MonoBehaviour
 
     void Start( )
     {
-        AudioSource[] tmpAS = GetComponentsInChildren<AudioSource>( );
-        _player = tmpAS[0];
-        _voicePlayer = tmpAS[1];
+        AudioSource[] audioSources = GetComponentsInChildren<AudioSource>( );
+        _player = audioSources[0];
+        _voicePlayer = audioSources[1];
         //使休眠也能播放声音
         Application.runInBackground = true;
     }

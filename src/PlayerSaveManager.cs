@@ -142,13 +142,13 @@ public class PlayerSaveManager
         SavePlayerData();
     }
 
-    public void ReplaceSkill(string originalArmyId, string replaceArmyId)
+    public void ReplaceSkill(string originalSkillId, string replaceSkillId)
     {
         for (int i = 0; i < PlayerSave.selectSkillList.Count; i++)
         {
-            if (PlayerSave.selectSkillList[i].Equals(originalArmyId))
+            if (PlayerSave.selectSkillList[i].Equals(originalSkillId))
             {
-                PlayerSave.selectSkillList[i] = replaceArmyId;
+                PlayerSave.selectSkillList[i] = replaceSkillId;
             }
         }
     }
@@ -241,23 +241,23 @@ public class PlayerSaveManager
     public string GetRandomCardDrop()
     {
         string randSkill = string.Empty;
-        List<string> tmpList = new List<string>();
+        List<string> skillList = new List<string>();
         Dictionary<string, int> dropWeightDic = new Dictionary<string, int>(LoadConfigTool.instance.dataHolder.supportSkillData.GetSkillWeightDic());
         int totalWeight = 0;
         foreach (string skill in dropWeightDic.Keys)
         {
-            tmpList.Add(skill);
+            skillList.Add(skill);
             totalWeight += dropWeightDic[skill] + 1;
         }
 
         int max = 0;
-        for (int i = 0; i < tmpList.Count; i++)
+        for (int i = 0; i < skillList.Count; i++)
         {
-            dropWeightDic[tmpList[i]] += UnityEngine.Random.Range(0, totalWeight);
-            if (dropWeightDic[tmpList[i]] > max)
+            dropWeightDic[skillList[i]] += UnityEngine.Random.Range(0, totalWeight);
+            if (dropWeightDic[skillList[i]] > max)
             {
-                randSkill = tmpList[i];
-                max = dropWeightDic[tmpList[i]];
+                randSkill = skillList[i];
+                max = dropWeightDic[skillList[i]];
             }
         }
 

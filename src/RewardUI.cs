@@ -8,14 +8,14 @@ public class RewardUI : MonoBehaviour {
 
 	public void SetRewardId(string rewardId,int rewardNum){
 
-		_reawrdId=rewardId;
+		_rewardId=rewardId;
 
-		if (_reawrdId.Contains("H0")) {
-			icon.sprite=TextureUISpriteTool.instance.GetHumanUnitIcon(_reawrdId);
-		}else if(_reawrdId.Contains("S0")){
-			icon.sprite=TextureUISpriteTool.instance.GetSupportSkillIcon(_reawrdId);
+		if (_rewardId.Contains("H0")) {
+			icon.sprite=TextureUISpriteTool.instance.GetHumanUnitIcon(_rewardId);
+		}else if(_rewardId.Contains("S0")){
+			icon.sprite=TextureUISpriteTool.instance.GetSupportSkillIcon(_rewardId);
 		}else{
-			icon.sprite=TextureUISpriteTool.instance.GetCostResourcesSprite(_reawrdId);
+			icon.sprite=TextureUISpriteTool.instance.GetCostResourcesSprite(_rewardId);
 		}
 
 		text.text="x "+rewardNum;
@@ -23,8 +23,8 @@ public class RewardUI : MonoBehaviour {
 	}
 
 	public void ShowRewardDetail(){
-		if(_reawrdId.Contains("H0")||_reawrdId.Contains("S0")){
-			MainMenuUI.instance.upgradeCardUI.SetupData(_reawrdId,icon.sprite);
+		if(_rewardId.Contains("H0")||_rewardId.Contains("S0")){
+			MainMenuUI.instance.upgradeCardUI.SetupData(_rewardId,icon.sprite);
 		}
 	}
 
@@ -33,5 +33,5 @@ public class RewardUI : MonoBehaviour {
 	}
 
 	//record
-	private string _reawrdId=string.Empty;
+	private string _rewardId=string.Empty;
 }

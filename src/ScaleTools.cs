@@ -35,14 +35,14 @@ public class ScaleTools : MonoBehaviour
 		}
 		else
 		{
-			float tmp_Value;
+			float scale;
 			if( !isSlerp )
 			{
-				tmp_Value = Random.Range( minLimit, maxLimit );
+				scale = Random.Range( minLimit, maxLimit );
 			}
 			else
 			{
-				tmp_Value = Mathf.Lerp( minLimit, maxLimit, _startTime/2f );
+				scale = Mathf.Lerp( minLimit, maxLimit, _startTime/2f );
 				//每2秒换个方向
 				if( _startTime >= 2f )
 				{
@@ -63,7 +63,7 @@ public class ScaleTools : MonoBehaviour
 			}
 
 			//等比缩放随机变化
-			_myTransf.localScale = new Vector3( tmp_Value, tmp_Value, tmp_Value );
+			_myTransf.localScale = new Vector3( scale, scale, scale );
 		}
 	}
 }

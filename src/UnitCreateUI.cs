@@ -38,8 +38,8 @@ public class UnitCreateUI : MonoBehaviour {
 		_myTransf=transform;
 	}
 
-	public void SetupData(HUDManager hudManger,string objName){
-		_manager=hudManger;
+	public void SetupData(HUDManager hudManager,string objName){
+		_manager=hudManager;
 		this.objName=objName;
 		needPoint=LoadConfigTool.instance.dataHolder.unitConfig.unit[objName].needPoint;
 		num=LoadConfigTool.instance.dataHolder.unitConfig.unit[objName].num;
