@@ -45,11 +45,9 @@ public class LevelConfigData
 
 	public int GetRandomNum()
 	{
-		int num = 1;
 		// Range with int arguments excludes the max, hence the +1. With the defaults 1 and 2 this
 		// returns 1 or 2.
-		num = UnityEngine.Random.Range(randomNumMin, randomNumMax + 1);
-		return num;
+		return UnityEngine.Random.Range(randomNumMin, randomNumMax + 1);
 	}
 
 	public int GetEnemyLimitNum(string enemyId)
@@ -64,6 +62,6 @@ public class LevelConfigData
 	{
 		// The conversion is linear: with pointSecTransf 1, 5 points give 5.0, and with 0.5 they
 		// give 2.5.
-		return (float)point * pointSecTransf;
+		return point * pointSecTransf;
 	}
 }

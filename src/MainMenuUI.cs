@@ -312,8 +312,7 @@ public class MainMenuUI : MonoBehaviour
     {
         if (result)
         {
-            int goldReward = 0;
-            goldReward = PlayerSaveManager.instance.GetRandomGoldReward();
+            int goldReward = PlayerSaveManager.instance.GetRandomGoldReward();
             Dictionary<string, int> rewardDic = new Dictionary<string, int>();
             rewardDic.Add("gold", goldReward);
             ShowRewardPanel(rewardDic);

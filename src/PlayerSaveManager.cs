@@ -407,7 +407,7 @@ public class PlayerSaveManager
         }
         else if (starNum % 10 == 0)
         {
-            rewardGold = 20 * Mathf.CeilToInt((float)(starNum / 10)) + 10;
+            rewardGold = 20 * Mathf.CeilToInt(starNum / 10) + 10;
         }
         else
         {
@@ -558,7 +558,7 @@ public class PlayerSaveManager
 
     public GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = (GameObject)GameObject.Instantiate(prefab);
+        GameObject go = GameObject.Instantiate(prefab);
         if ((go != null) && (parent != null))
         {
             Transform t = go.transform;
