@@ -1,6 +1,6 @@
 /*
- * The fight scene's jobs (F1-F10), played through the host's FightScene, then the rules and
- * error paths that they rest on.
+ * What the fight scene does, played through the host's FightScene, then the rules and error
+ * paths that it rests on.
  */
 using System;
 using System.IO;
@@ -46,7 +46,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public async Task F1_EnemyWaves_ComeFromTheLevelWithSmokeAndTheBaseHasThePlayersLevelHp()
+	public async Task EnemyWaves_ComeFromTheLevelWithSmokeAndTheBaseHasThePlayersLevelHp()
 	{
 		Start("FightScene");
 		Save.lv = 2;
@@ -72,7 +72,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F2_UnitButton_SpendsPointsAndSpawnsTheUnitsOfTheCardLevel()
+	public void UnitButton_SpendsPointsAndSpawnsTheUnitsOfTheCardLevel()
 	{
 		Start("FightScene");
 		Save.unlockedArmy["H0001"] = 2;
@@ -93,7 +93,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F3_BoughtSwordsmen_FightTheNearestEnemyThatLiesDeadThenGoesBackToThePool()
+	public void BoughtSwordsmen_FightTheNearestEnemyThatLiesDeadThenGoesBackToThePool()
 	{
 		Start("FightScene");
 		Run("click EnemyManager SetActive");
@@ -115,7 +115,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F4_Shaman_SummonsThreeGoblinsWithTheirStatsEverySkillCycle()
+	public void Shaman_SummonsThreeGoblinsWithTheirStatsEverySkillCycle()
 	{
 		Start("FightScene");
 		Run("click EnemyManager SetActive");
@@ -134,7 +134,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F5_FireBomb_SetupBurnsTheEnemiesInItsRadiusOnce()
+	public void FireBomb_SetupBurnsTheEnemiesInItsRadiusOnce()
 	{
 		Start("FightScene");
 		Run("click EnemyManager SetActive");
@@ -145,7 +145,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F6_EnemyBaseDeath_SpawnsItsExplosionAndRemovesTheBase()
+	public void EnemyBaseDeath_SpawnsItsExplosionAndRemovesTheBase()
 	{
 		Start("FightScene");
 		Heath("EnemyBase").HitAmour(1000f);
@@ -155,7 +155,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F7_Camera_FollowsTheDragWithinItsBoundsAndShakesBack()
+	public void Camera_FollowsTheDragWithinItsBoundsAndShakesBack()
 	{
 		Start("FightScene");
 		Transform rig = Find("CameraControl").transform;
@@ -175,7 +175,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F8_Indicator_ShowsItsTypeAtASizeMovesAndHides()
+	public void Indicator_ShowsItsTypeAtASizeMovesAndHides()
 	{
 		Start("FightScene");
 		IndicatorTool.instance.SetIndicatorType(IndicatorType.Click, 2f, 3f);
@@ -191,7 +191,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F9_UnitButtonPress_ShortIsOnePurchaseLongRepeatsWhilePointsLast()
+	public void UnitButtonPress_ShortIsOnePurchaseLongRepeatsWhilePointsLast()
 	{
 		Start("FightScene");
 		Run("click EnemyManager SetActive", "click H0001 OnPointerDown", "wait 0.3", "click H0001 OnPointerUp");
@@ -206,7 +206,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void F10_Props_SpinScaleAndSetTheDeathType()
+	public void Props_SpinScaleAndSetTheDeathType()
 	{
 		Start("FightScene");
 		Transform flag = Find("Flag").transform;

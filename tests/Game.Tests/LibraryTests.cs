@@ -1,5 +1,5 @@
 /*
- * The library code (L1-L3): the SELSATIX utilities, the time conversion that the food timer rests
+ * The library code: the SELSATIX utilities, the time conversion that the food timer rests
  * on, and the config tables' own rules on the shipped data.
  */
 using System;
@@ -16,7 +16,7 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void L1_Singletons_GiveOneInstanceAndTheLastAwakened()
+	public void Singletons_GiveOneInstanceAndTheLastAwakened()
 	{
 		Assert.Same(SingletonObject<List<int>>.GetInst(), SingletonObject<List<int>>.GetInst());
 		new GameObject("first").AddComponent<Probe>();
@@ -28,7 +28,7 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void L2_UnixMilliseconds_RoundTripToLocalTime()
+	public void UnixMilliseconds_RoundTripToLocalTime()
 	{
 		DateTime time = new DateTime(2024, 5, 6, 7, 8, 9, 123, DateTimeKind.Local);
 		long ms = time.ToLocalTimeSpanFromDateTime();
@@ -38,7 +38,7 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void L3_ShippedTables_LoadAndAnswerTheirLookups()
+	public void ShippedTables_LoadAndAnswerTheirLookups()
 	{
 		UnityEngine.Random.InitState(7);
 		DataHolder data = new DataHolder();

@@ -1,6 +1,6 @@
 /*
- * The main menu's jobs (M1-M14), played through the host's MainMenu scene, then the rules and
- * error paths that they rest on.
+ * What the main menu does, played through the host's MainMenu scene, then the rules and error
+ * paths that it rests on.
  */
 using System;
 using System.Collections.Generic;
@@ -26,7 +26,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M1_OpenMenu_ShowsTheSaveAndGrowsFoodForTheTimeAway()
+	public void OpenMenu_ShowsTheSaveAndGrowsFoodForTheTimeAway()
 	{
 		Start("MainMenu");
 		Assert.Equal(new[] { "1", "0 / 10", "100", "10" }, new[] { Text("LvText"), Text("ExpText"), Text("GoldText"), Text("FoodText") });
@@ -43,7 +43,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M2_StartLevel_SpendsFoodShowsTheLoadingScreenAndLoadsTheFight()
+	public void StartLevel_SpendsFoodShowsTheLoadingScreenAndLoadsTheFight()
 	{
 		Start("MainMenu");
 		Run("click Level1Button OnPointerClick");
@@ -66,7 +66,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M3_RewardVideos_GiveGoldAndCardsAndShowTheReward()
+	public void RewardVideos_GiveGoldAndCardsAndShowTheReward()
 	{
 		Start("MainMenu");
 		Run("click RewardVideoGoldButton OnPointerClick");
@@ -84,7 +84,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M4_Shop_OpensAndRefusesUnpaidAndInvalidPurchases()
+	public void Shop_OpensAndRefusesUnpaidAndInvalidPurchases()
 	{
 		Start("MainMenu");
 		Run("click FoodShopButton OnPointerClick");
@@ -100,7 +100,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M5_Selection_AddsWhileRoomElseShakesAndReplacesTheClickedSlot()
+	public void Selection_AddsWhileRoomElseShakesAndReplacesTheClickedSlot()
 	{
 		Start("MainMenu");
 		Run("click ArmyButton OnPointerClick");
@@ -123,7 +123,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M6_CardPanel_ShowsStatsAndUpgradesForGold()
+	public void CardPanel_ShowsStatsAndUpgradesForGold()
 	{
 		Start("MainMenu");
 		UpgradeCardUI card = MainMenuUI.instance.upgradeCardUI;
@@ -145,7 +145,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M7_LevelResult_FirstClearUnlocksAndLevelsUpAndReplayGivesLess()
+	public void LevelResult_FirstClearUnlocksAndLevelsUpAndReplayGivesLess()
 	{
 		Start("MainMenu");
 		Run("click Level1Button OnPointerClick");
@@ -164,7 +164,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M7_LevelResults_DrawTheCardCountAndKeepTheConfiguredDropOdds()
+	public void LevelResults_DrawTheCardCountAndKeepTheConfiguredDropOdds()
 	{
 		Start("MainMenu");
 		Run("click Level1Button OnPointerClick");
@@ -189,7 +189,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M8_FoodTimer_GrowsFoodEachCycleWhileTheMenuRuns()
+	public void FoodTimer_GrowsFoodEachCycleWhileTheMenuRuns()
 	{
 		Start("MainMenu");
 		Save.food = 3;
@@ -203,7 +203,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M9_Escape_OpensTheExitPanelWithAnInterstitialAndQuitEnds()
+	public void Escape_OpensTheExitPanelWithAnInterstitialAndQuitEnds()
 	{
 		Start("MainMenu");
 		string log = Logged("key Escape");
@@ -219,7 +219,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M10_Sound_PlaysMusicVoicesAndEffectVoicesAndKeepsTheOnOffChoice()
+	public void Sound_PlaysMusicVoicesAndEffectVoicesAndKeepsTheOnOffChoice()
 	{
 		Start("MainMenu");
 		AudioSource music = Find("Music").GetComponent<AudioSource>();
@@ -248,7 +248,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M11_LoadingScreen_KeepsOneToolShowsMenuAndProgressThenSwitches()
+	public void LoadingScreen_KeepsOneToolShowsMenuAndProgressThenSwitches()
 	{
 		Start("MainMenu");
 		LoadSceneTool tool = LoadSceneTool.instance;
@@ -269,7 +269,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M12_Notices_FloatAndCloseAndTheActionNoticeRunsItsAction()
+	public void Notices_FloatAndCloseAndTheActionNoticeRunsItsAction()
 	{
 		Start("MainMenu");
 		Run("click PopNoticeUIManager AddNoticeText Hello", "wait 1");
@@ -293,7 +293,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M13_Ads_ShowTheBannerReloadTheInterstitialAndRewardTheVideo()
+	public void Ads_ShowTheBannerReloadTheInterstitialAndRewardTheVideo()
 	{
 		Start("MainMenu");
 		string log = Logged("click ADTool ShowADBanner", "click ADTool HiddenADBanner", "click ADTool ShowInterstitial", "click ADTool ShowInterstitial");
@@ -307,7 +307,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M14_SetFightObj_PutsTheFightImageUnderTheSlot()
+	public void SetFightObj_PutsTheFightImageUnderTheSlot()
 	{
 		Start("MainMenu");
 		Transform slot = Find("LevelUpPanel").transform;

@@ -1,5 +1,5 @@
 /*
- * The pool example scripts' jobs (P1-P5), played through the host's PoolExamples scene: the
+ * The pool example scripts, played through the host's PoolExamples scene: the
  * "Particles" pool (Sparks every second, Smoke cycled by ParticleWaitTest) and the "Audio" pool.
  */
 using System;
@@ -15,7 +15,7 @@ public class PoolTests : GameTest
 	const string Despawned = "OnSpawnedExample | OnDespawned unning for '{0}' in pool 'Particles'.";
 
 	[Fact]
-	public void P1_ParticleSpawner_SpawnsAPooledSystemEverySpawnInterval()
+	public void ParticleSpawner_SpawnsAPooledSystemEverySpawnInterval()
 	{
 		Start("PoolExamples");
 		Transform sparks = Find("Sparks001").transform;
@@ -34,7 +34,7 @@ public class PoolTests : GameTest
 	}
 
 	[Fact]
-	public void P2_AudioSpawner_PlaysClicksAtRandomPitchAndTheMusicSequence()
+	public void AudioSpawner_PlaysClicksAtRandomPitchAndTheMusicSequence()
 	{
 		Start("PoolExamples");
 		AudioSource music = Find("Music001").GetComponent<AudioSource>();
@@ -58,7 +58,7 @@ public class PoolTests : GameTest
 	}
 
 	[Fact]
-	public void P3_ParticleWaitTest_CyclesThePrefabThroughThePool()
+	public void ParticleWaitTest_CyclesThePrefabThroughThePool()
 	{
 		Start("PoolExamples");
 		Run("wait 0.5");
@@ -75,14 +75,14 @@ public class PoolTests : GameTest
 	}
 
 	[Fact]
-	public void P4_OnCreatedDelegate_LogsWhenTheAudioPoolIsCreated()
+	public void OnCreatedDelegate_LogsWhenTheAudioPoolIsCreated()
 	{
 		string[] log = Logged(() => Start("PoolExamples")).Split(Environment.NewLine);
 		Assert.Equal(new[] { "Delegate ran for pool Audio" }, log.Where(line => line.StartsWith("Delegate")));
 	}
 
 	[Fact]
-	public void P5_OnSpawnedExample_LogsEachSpawnAndDespawn()
+	public void OnSpawnedExample_LogsEachSpawnAndDespawn()
 	{
 		Start("PoolExamples");
 		string[] log = Logged("wait 1.2").Split(Environment.NewLine);
