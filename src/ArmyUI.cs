@@ -11,12 +11,12 @@ public class ArmyUI : MonoBehaviour {
 	//transf
 	private Transform _myTransf;
 
-	//Snake
-	private bool _isShowSnake;
+	//Shake
+	private bool _isShowShake;
 	private Vector3 _defaultScale=Vector3.one;
 	private Vector3 _largeScale=new Vector3(1.2f,1.2f,1.2f);
-	private float _snakeTime=0.25f;
-	private float _startSnakeTime;
+	private float _shakeTime=0.25f;
+	private float _startShakeTime;
 
 	public void SetupData(SelectArmyManagerUI manager,int type){
 		_manager=manager;
@@ -36,26 +36,26 @@ public class ArmyUI : MonoBehaviour {
 		gameObject.SetActive(isActive);
 	}
 
-	public void ShowSnake(bool isShow){
-		_isShowSnake=isShow;
-		_startSnakeTime=0;
+	public void ShowShake(bool isShow){
+		_isShowShake=isShow;
+		_startShakeTime=0;
 		if(!isShow){
 			_myTransf.localScale=_defaultScale;
 		}
 	}
 
 	void Update(){
-		if(_isShowSnake){
-			if(_startSnakeTime>=_snakeTime){
-				_startSnakeTime=0;
+		if(_isShowShake){
+			if(_startShakeTime>=_shakeTime){
+				_startShakeTime=0;
 			}
-			_myTransf.localScale=Vector3.Lerp(_largeScale,_defaultScale,_startSnakeTime/_snakeTime);
-			_startSnakeTime+=Time.deltaTime;
+			_myTransf.localScale=Vector3.Lerp(_largeScale,_defaultScale,_startShakeTime/_shakeTime);
+			_startShakeTime+=Time.deltaTime;
 		}
 	}
 
 	public void OnClick(){
-		if(_isShowSnake){
+		if(_isShowShake){
 			_manager.Replace(_id);
 		}
 	}

@@ -14,7 +14,7 @@ public class LoadSceneTool : MonoBehaviour
     public Text sceneNameText = null;
     public Text loadSceneNoticeText = null;
     private bool _isActive = false;
-    private float _starTime = 0;
+    private float _startTime = 0;
     private float _process = 0;
 
     //多少秒内切换加载提示
@@ -40,7 +40,7 @@ public class LoadSceneTool : MonoBehaviour
     public void ShowLoadFadeTool( string sceneName )
     {
         _isActive = true;
-        _starTime = noticeChangeTime;
+        _startTime = noticeChangeTime;
 
         _process = 0f;
         loadSceneFadeObj.SetActive( true );
@@ -90,14 +90,14 @@ public class LoadSceneTool : MonoBehaviour
     {
         if( _isActive )
         {
-            if( _starTime >= noticeChangeTime )
+            if( _startTime >= noticeChangeTime )
             {
-                _starTime = 0;
+                _startTime = 0;
                 //排除技能使用教程
                 loadSceneNoticeText.text = GetNoticeText( UnityEngine.Random.Range( 0, 4 ) );
             }
 
-            _starTime += Time.deltaTime;
+            _startTime += Time.deltaTime;
 
             processBar.fillAmount = _process;
 

@@ -66,7 +66,7 @@ public class SelectArmyManagerUI : MonoBehaviour {
 				UpdateSelectArmyList();
 			}else{
 				for (int i=0; i<_selectArmyList.Count; i++) {
-					_selectArmyList[i].ShowSnake(true);
+					_selectArmyList[i].ShowShake(true);
 				}
 				allArmyObj.SetActive(true);
 			}
@@ -76,7 +76,7 @@ public class SelectArmyManagerUI : MonoBehaviour {
 				UpdateSelectArmyList();
 			}else{
 				for (int i=0; i<_selectSkillList.Count; i++) {
-					_selectSkillList[i].ShowSnake(true);
+					_selectSkillList[i].ShowShake(true);
 				}
 				allArmyObj.SetActive(true);
 			}
@@ -90,14 +90,14 @@ public class SelectArmyManagerUI : MonoBehaviour {
 			}
 
 			for (int i=0; i<_selectArmyList.Count; i++) {
-				_selectArmyList[i].ShowSnake(false);
+				_selectArmyList[i].ShowShake(false);
 			}
 		} else {
 			if(!string.IsNullOrEmpty(cardId)){
 				PlayerSaveManager.instance.ReplaceSkill (cardId,_selectReplaceCardId);
 			}
 			for (int i=0; i<_selectSkillList.Count; i++) {
-				_selectSkillList[i].ShowSnake(false);
+				_selectSkillList[i].ShowShake(false);
 			}
 		}
 		allArmyObj.SetActive(false);

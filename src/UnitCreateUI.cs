@@ -19,13 +19,13 @@ public class UnitCreateUI : MonoBehaviour {
 	//transf
 	private Transform _myTransf;
 
-	//Snake
-	private bool _showSnake;
-	private bool _isShowSnake;
+	//Shake
+	private bool _showShake;
+	private bool _isShowShake;
 	private Vector3 _defaultScale=Vector3.one;
 	private Vector3 _largeScale=new Vector3(1.2f,1.2f,1.2f);
-	private float _snakeTime=0.25f;
-	private float _startSnakeTime;
+	private float _shakeTime=0.25f;
+	private float _startShakeTime;
 
 	//Unit data
 	private float _unitHealth;
@@ -65,26 +65,26 @@ public class UnitCreateUI : MonoBehaviour {
 			_isCoolDown=false;
 			cooldownMask.fillAmount=0;
 			
-			if(_showSnake){
-				if(!_isShowSnake){
-					_startSnakeTime=0;
-					_isShowSnake=true;
+			if(_showShake){
+				if(!_isShowShake){
+					_startShakeTime=0;
+					_isShowShake=true;
 				}
-				_showSnake=false;
+				_showShake=false;
 			}
 		}else{
 			_isCoolDown=true;
-			_showSnake=true;
+			_showShake=true;
 			cooldownMask.fillAmount=1-((float)_manager.CurrentPoint)/needPoint;
 		}
 		
-		if(_isShowSnake){
-			if(_startSnakeTime>=_snakeTime){
+		if(_isShowShake){
+			if(_startShakeTime>=_shakeTime){
 				_myTransf.localScale=_defaultScale;
-				_isShowSnake=false;
+				_isShowShake=false;
 			}else{
-				_myTransf.localScale=Vector3.Lerp(_largeScale,_defaultScale,_startSnakeTime/_snakeTime);
-				_startSnakeTime+=Time.deltaTime;
+				_myTransf.localScale=Vector3.Lerp(_largeScale,_defaultScale,_startShakeTime/_shakeTime);
+				_startShakeTime+=Time.deltaTime;
 			}
 		}
 	}
