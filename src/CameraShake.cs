@@ -78,10 +78,10 @@ public class CameraShake : MonoBehaviour
 	/// <summary>
 	/// Sets the shake.
 	/// </summary>
-	/// <param name="i">The index.</param>
-	public void SetShake(float i){
+	/// <param name="shakeTime">How long it shakes.</param>
+	public void SetShake(float shakeTime){
 		
 		_isShake = true;
-		_shakeTime = i;
+		_shakeTime = shakeTime;
 	}
 }
