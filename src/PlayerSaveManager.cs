@@ -391,27 +391,27 @@ public class PlayerSaveManager
     public int GetRandomGoldReward()
     {
         int rewardGold = 0;
-        int starNum = 0;
+        int clearedLevelNum = 0;
         foreach (string levelName in _playerSaveData.levelRating.Keys)
         {
             if (_playerSaveData.levelRating[levelName] == 0)
             {
-                starNum = int.Parse(levelName.Substring(5));
-                starNum--;
+                clearedLevelNum = int.Parse(levelName.Substring(5));
+                clearedLevelNum--;
             }
         }
 
-        if (starNum == 0)
+        if (clearedLevelNum == 0)
         {
             rewardGold = 20;
         }
-        else if (starNum % 10 == 0)
+        else if (clearedLevelNum % 10 == 0)
         {
-            rewardGold = 20 * Mathf.CeilToInt(starNum / 10) + 10;
+            rewardGold = 20 * Mathf.CeilToInt(clearedLevelNum / 10) + 10;
         }
         else
         {
-            rewardGold = 20 * Mathf.CeilToInt((float)starNum / 10) + (starNum % 10) * 5;
+            rewardGold = 20 * Mathf.CeilToInt((float)clearedLevelNum / 10) + (clearedLevelNum % 10) * 5;
         }
 
         _playerSaveData.gold += rewardGold;
